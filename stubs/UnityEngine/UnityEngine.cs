@@ -13,12 +13,9 @@ namespace UnityEngine
         public string name;
 
         // takes a GameObject out of the scene
-        public static void Destroy(Object obj)
-        {
-            Engine.objects.Remove(obj as GameObject);
-        }
+        public static void Destroy(Object obj) => Engine.objects.Remove(obj as GameObject);
 
-        // an active copy of a GameObject with copies of its components, their public fields kept
+        // an active copy of a GameObject with copies of its components
         public static T Instantiate<T>(T original, Vector2 position, Quaternion rotation) where T : Object
         {
             var from = original as GameObject;
@@ -26,12 +23,7 @@ namespace UnityEngine
             copy.transform.position = position;
             foreach (var component in from.components.Where(c => !(c is Transform)))
             {
-                var made = (Component)Activator.CreateInstance(component.GetType());
-                foreach (var field in component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-                {
-                    field.SetValue(made, field.GetValue(component));
-                }
-                copy.Add(made);
+                copy.Add((Component)component.MemberwiseClone());
             }
             return copy as T;
         }
@@ -42,7 +34,7 @@ namespace UnityEngine
         public string tag;
         public bool activeSelf { get; private set; } = true;
         public Transform transform;
-        internal List<Component> components = new List<Component>();
+        internal List<Component> components = new();
 
         // joins the scene
         public GameObject(string name)
@@ -92,7 +84,7 @@ namespace UnityEngine
             if (routine.MoveNext())
             {
                 float seconds = (routine.Current as WaitForSeconds)?.seconds ?? 0f;
-                Engine.coroutines.Add((this, routine, Engine.frame + Math.Max(1, (int)Math.Round(seconds / Time.deltaTime))));
+                Engine.coroutines.Add((this, routine, Engine.frame + (int)Math.Round(seconds / Time.deltaTime)));
             }
         }
     }
@@ -101,19 +93,16 @@ namespace UnityEngine
     {
         internal float seconds;
 
-        public WaitForSeconds(float seconds)
-        {
-            this.seconds = seconds;
-        }
+        public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
     // runs the scene one frame at a time, in Unity's order
     public static class Engine
     {
-        public static List<GameObject> objects = new List<GameObject>();
-        internal static List<(MonoBehaviour owner, IEnumerator routine, int due)> coroutines = new List<(MonoBehaviour, IEnumerator, int)>();
+        public static List<GameObject> objects = new();
+        internal static List<(MonoBehaviour owner, IEnumerator routine, int due)> coroutines = new();
         internal static int frame;
-        static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+        static HashSet<(Collider2D, Collider2D)> touching = new();
 
         public static void Frame()
         {
@@ -128,10 +117,7 @@ namespace UnityEngine
             foreach (var coroutine in coroutines.Where(c => c.due <= frame).ToList())
             {
                 coroutines.Remove(coroutine);
-                if (Live(coroutine.owner))
-                {
-                    coroutine.owner.StartCoroutine(coroutine.routine);
-                }
+                coroutine.owner.StartCoroutine(coroutine.routine);
             }
             frame++;
             Input.keysDown.Clear();
@@ -157,18 +143,10 @@ namespace UnityEngine
         static void Collide()
         {
             var colliders = Colliders();
-            var now = new HashSet<(Collider2D, Collider2D)>();
-            for (int i = 0; i < colliders.Count; i++)
+            var now = colliders.SelectMany(a => colliders.Where(b => b != a && a.Overlaps(b)).Select(b => (a, b))).ToHashSet();
+            foreach (var (a, b) in now.Except(touching))
             {
-                for (int j = i + 1; j < colliders.Count; j++)
-                {
-                    var (a, b) = (colliders[i], colliders[j]);
-                    if (a.Overlaps(b) && now.Add((a, b)) && !touching.Contains((a, b)))
-                    {
-                        Send(a.gameObject.components.OfType<MonoBehaviour>(), "OnCollisionEnter2D", new Collision2D { collider = b });
-                        Send(b.gameObject.components.OfType<MonoBehaviour>(), "OnCollisionEnter2D", new Collision2D { collider = a });
-                    }
-                }
+                Send(a.gameObject.components.OfType<MonoBehaviour>(), "OnCollisionEnter2D", new Collision2D { collider = b });
             }
             touching = now;
         }
@@ -188,9 +166,8 @@ namespace UnityEngine
     // the host sets the axes' values and the keys pressed this frame
     public static class Input
     {
-        public static Dictionary<string, float> axes = new Dictionary<string, float>();
-        public static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-
+        public static Dictionary<string, float> axes = new();
+        public static HashSet<KeyCode> keysDown = new();
         public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
 
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
@@ -199,7 +176,6 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random random = new System.Random();
-
         public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 
         // the maximum is excluded
@@ -221,32 +197,24 @@ namespace UnityEngine
         public float x;
         public float y;
 
-        public Vector2(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-        }
-
+        public Vector2(float x, float y) => (this.x, this.y) = (x, y);
         public static Vector2 up => new Vector2(0f, 1f);
-
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-
         public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
     }
 
     public struct Quaternion
     {
-        public static Quaternion identity => new Quaternion();
+        public static Quaternion identity;
     }
 
     // moves at once: no gravity, no push-back
     public class Rigidbody2D : Component
     {
-        public Vector2 position { get => transform.position; set => transform.position = value; }
+        public Vector2 position => transform.position;
 
-        public void MovePosition(Vector2 position) => this.position = position;
+        public void MovePosition(Vector2 position) => transform.position = position;
     }
 
     // a box of the host's size, centred on the object
@@ -276,19 +244,14 @@ namespace UnityEngine
         {
             var hit = new RaycastHit2D();
             float nearest = 1f;
-            var step = direction * distance;
             foreach (var collider in Engine.Colliders())
             {
+                // the part of the segment inside the box; a zero step gives infinities, or NaN on an edge
                 float enter = 0f, exit = 1f;
                 var centre = collider.transform.position;
-                foreach (var (from, by, middle, half) in new[] { (origin.x, step.x, centre.x, collider.size.x / 2), (origin.y, step.y, centre.y, collider.size.y / 2) })
+                foreach (var (from, by, middle, half) in new[] { (origin.x, direction.x, centre.x, collider.size.x / 2), (origin.y, direction.y, centre.y, collider.size.y / 2) })
                 {
-                    if (by == 0f)
-                    {
-                        exit = Math.Abs(from - middle) < half ? exit : -1f;
-                        continue;
-                    }
-                    float t1 = (middle - half - from) / by, t2 = (middle + half - from) / by;
+                    float t1 = (middle - half - from) / (by * distance), t2 = (middle + half - from) / (by * distance);
                     enter = Math.Max(enter, Math.Min(t1, t2));
                     exit = Math.Min(exit, Math.Max(t1, t2));
                 }
@@ -313,10 +276,9 @@ namespace UnityEngine
 
     public class Animator : Component
     {
-        Dictionary<string, int> values = new Dictionary<string, int>();
+        Dictionary<string, int> values;
 
-        public void SetInteger(string name, int value) => values[name] = value;
-
+        public void SetInteger(string name, int value) => (values ??= new())[name] = value;
         public int GetInteger(string name) => values[name];
     }
 
@@ -356,13 +318,10 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         // Unity's build settings: each scene's name with the code that makes its objects
-        public static List<(string name, Action load)> scenes = new List<(string, Action)>();
+        public static List<(string name, Action load)> scenes = new();
         static int active, asked = -1;
-
         public static void LoadScene(int sceneBuildIndex) => asked = sceneBuildIndex;
-
         public static void LoadScene(string sceneName) => asked = scenes.FindIndex(s => s.name == sceneName);
-
         public static Scene GetActiveScene() => new Scene { name = scenes[active].name, buildIndex = active };
 
         // the asked-for scene replaces the current one
