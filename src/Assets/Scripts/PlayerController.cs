@@ -72,7 +72,7 @@ public class PlayerController : MonoBehaviour
     {
         currentConfidence = Mathf.Clamp(currentConfidence + amount, 0, maxConfidence);
         Debug.Log("Confidence level = " + currentConfidence + "/" + maxConfidence);
-        ConfidenceBar.confidencePercent = (float) currentConfidence / (float) maxConfidence;
+        ConfidenceBar.confidencePercent = (float) currentConfidence / maxConfidence;
     }
 
     // change player's romance level
@@ -80,7 +80,7 @@ public class PlayerController : MonoBehaviour
     {
         currentRomance = Mathf.Clamp(currentRomance + amount, 0, maxRomance);
         Debug.Log("Romance level = " + currentRomance + "/" + maxRomance);
-        RomanceBar.romancePercent = (float) currentRomance / (float) maxRomance;
+        RomanceBar.romancePercent = (float) currentRomance / maxRomance;
     }
 
     // change player's finance level
@@ -88,7 +88,7 @@ public class PlayerController : MonoBehaviour
     {
         currentFinance = Mathf.Clamp(currentFinance + amount, 0, maxFinance);
         Debug.Log("Finance level = " + currentFinance + "/" + maxFinance);
-        FinanceBar.financePercent = (float) currentFinance / (float) maxFinance;
+        FinanceBar.financePercent = (float) currentFinance / maxFinance;
 
     }
 
