@@ -21,11 +21,10 @@ public class RandomSpawn : MonoBehaviour
         // if time has passed next spawn time, spawn at a random x-position
         if (Time.time > nextSpawn)
         {
-            Vector2 position = transform.position;
             //x-position is random between -2.03 and 0.6
-            position = new Vector2(Random.Range(-2.03f, 0.6f), spawnHeight);
+            Vector2 position = new Vector2(Random.Range(-2.03f, 0.6f), spawnHeight);
 
-            GameObject powerUp = Instantiate(PowerUpPrefab, position, Quaternion.identity);
+            Instantiate(PowerUpPrefab, position, Quaternion.identity);
 
             nextSpawn = Time.time + spawnRate;
 
