@@ -50,7 +50,7 @@ public class PowerUpController : MonoBehaviour
     {
         Vector2 position = rigidbody2d.position;
 
-        position.y = position.y + -1 * speed * Time.deltaTime;
+        position.y = position.y - speed * Time.deltaTime;
 
         rigidbody2d.MovePosition(position);
 
